@@ -20,6 +20,10 @@ namespace DORREVIK
         public static string EVENT_LAUNCH_MKB_PAGE = "EVENT_LAUNCH_MKB_PAGE";
         public static string EVENT_LAUNCH_UKASSA_PAGE = "EVENT_LAUNCH_UKASSA_PAGE";
 
+        // Server addresses; the environment variables point them at another server.
+        public static string USERSTAT_URL = Environment.GetEnvironmentVariable("DORREVIK_USERSTAT_URL") ?? "https://userstat.example";
+        public static string BILLING_URL = Environment.GetEnvironmentVariable("DORREVIK_BILLING_URL") ?? "https://billing.example";
+
         public App()
         {
             InitializeComponent();

@@ -55,7 +55,7 @@ namespace DORREVIK.Views
             {
                 var client = new System.Net.Http.HttpClient
                 {
-                    BaseAddress = new Uri("https://userstat.example")
+                    BaseAddress = new Uri(App.USERSTAT_URL)
                 };
 
                 System.Net.Http.HttpResponseMessage response = await client.GetAsync("api/api.php" + query);

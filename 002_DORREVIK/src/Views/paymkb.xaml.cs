@@ -116,7 +116,7 @@ namespace DORREVIK.Views
 
                 HttpClient client = new HttpClient 
                 {
-                        BaseAddress = new Uri("https://billing.example")
+                        BaseAddress = new Uri(App.BILLING_URL)
                 };
 
                 // The query already starts with "?", so it is appended directly to the relative

@@ -1,0 +1,6 @@
+namespace DORREVIK.Services
+{
+    public class MockDataStore
+    {
+    }
+}
