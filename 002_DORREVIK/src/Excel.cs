@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Collections.Generic;
 using DocumentFormat.OpenXml;
@@ -14,23 +15,24 @@ namespace DORREVIK
         public void ImportExcel(String path)
         {
             //Open spreadsheet with read-only mode as parameter
-            SpreadsheetDocument spreadSheetDocument = SpreadsheetDocument.Open(path, false);
+            using SpreadsheetDocument spreadSheetDocument = SpreadsheetDocument.Open(path, false);
             DataTable dt = new DataTable();
             WorkbookPart workbookPart = spreadSheetDocument.WorkbookPart;
 
             IEnumerable<Sheet> sheets = spreadSheetDocument.WorkbookPart.Workbook.GetFirstChild<Sheets>().Elements<Sheet>();
 
-            string relationshipId = "rId7";
+            string relationshipId = sheets.First().Id;
            
             WorksheetPart worksheetPart = (WorksheetPart)spreadSheetDocument.WorkbookPart.GetPartById(relationshipId);
 
             SheetData sheetData = worksheetPart.Worksheet.GetFirstChild<SheetData>();
            
             IEnumerable<Row> rows = sheetData.Descendants<Row>(); 
-            // The first row supplies the column names, so it needs at least five cells for the
-            // writes to indexes 1, 3 and 4 to succeed.
+            // The first row supplies the column names, so it needs a cell in column E for the
+            // writes to indexes 1, 3 and 4 to succeed; a blank cell left out of it still takes its column.
             foreach (Cell cell in rows.ElementAt(0))
             {    
+                while (dt.Columns.Count < ColumnOf(cell, dt.Columns.Count)) dt.Columns.Add();
                 dt.Columns.Add(GetCellValue(spreadSheetDocument, cell));
             }
           
@@ -38,11 +40,11 @@ namespace DORREVIK
             foreach (Row row in rows)
             {
                 DataRow tempRow = dt.NewRow();
-                // Cells are picked by position among the cells the row actually stores, so a blank
-                // cell left out of the file moves later values one place left.
-                tempRow[1] = GetCellValue(spreadSheetDocument, row.Descendants<Cell>().ElementAt(1));
-                tempRow[3] = GetCellValue(spreadSheetDocument, row.Descendants<Cell>().ElementAt(3));
-                tempRow[4] = GetCellValue(spreadSheetDocument, row.Descendants<Cell>().ElementAt(4));
+                // Cells are picked by column (B, D and E), so a blank cell left out of the file moves
+                // nothing.
+                tempRow[1] = GetCellValue(spreadSheetDocument, CellAt(row, 1));
+                tempRow[3] = GetCellValue(spreadSheetDocument, CellAt(row, 3));
+                tempRow[4] = GetCellValue(spreadSheetDocument, CellAt(row, 4));
 
               
                 // Skips the header row, which is read like the others but holds names instead of
@@ -50,9 +52,9 @@ namespace DORREVIK
                 if(count > 0)
             {
                     string code = Convert.ToString(tempRow.ItemArray[1]);
-        // Convert.ToInt32 on text such as "2.5" throws, which ends the whole import.
-        double val1 = Convert.ToInt32(tempRow.ItemArray[3]);
-        double val2 = Convert.ToInt32(tempRow.ItemArray[4]);
+        // The workbook stores numbers such as "2.5" in invariant form; a blank cell counts as 0.
+        double val1 = Convert.ToDouble(tempRow.ItemArray[3] as string, CultureInfo.InvariantCulture);
+        double val2 = Convert.ToDouble(tempRow.ItemArray[4] as string, CultureInfo.InvariantCulture);
         double percentage = 0.00;
                     if (code == "S")
                     {
@@ -81,11 +83,11 @@ namespace DORREVIK
         private static string GetCellValue(SpreadsheetDocument document, Cell cell)
         {
             SharedStringTablePart stringTablePart = document.WorkbookPart.SharedStringTablePart;
-            // The cell must hold a value, because CellValue is read here without any check.
-            string value = cell.CellValue.InnerXml;
+            // A blank cell, left out of the file or stored with formatting only, has no value.
+            string value = cell?.CellValue?.InnerXml;
             
 
-            if (cell.DataType != null && cell.DataType.Value == CellValues.SharedString)
+            if (cell?.DataType != null && cell.DataType.Value == CellValues.SharedString)
             {
                 // A shared string cell stores an index into the workbook's string table, not the
                 // text itself.
@@ -96,6 +98,24 @@ namespace DORREVIK
                 return value;
             }
 
+        }
+
+        // The cell in the given column (0 for A) of the row, or null where the file leaves it out.
+        private static Cell CellAt(Row row, int column)
+        {
+            int index = -1;
+            foreach (Cell cell in row.Elements<Cell>())
+            {
+                index = ColumnOf(cell, index + 1);
+                if (index == column) return cell;
+            }
+            return null;
+        }
+
+        // A cell's column from its reference such as "D7"; a cell without one follows the one before it.
+        private static int ColumnOf(Cell cell, int next)
+        {
+            return cell.CellReference == null ? next : cell.CellReference.Value.TakeWhile(char.IsLetter).Aggregate(0, (n, c) => n * 26 + c - 'A' + 1) - 1;
         }
 
         /// <summary>

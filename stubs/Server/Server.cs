@@ -47,7 +47,7 @@ namespace Server
             string[] account = FindAccount(query["UserID"] ?? query["account"]);
             object reply = null;
             if (account != null && context.Request.Url.AbsolutePath == "/api/api.php"
-                && query["UserKey"] == Convert.ToHexStringLower(SHA256.HashData(Encoding.ASCII.GetBytes(account[1]))))
+                && query["UserKey"] == Convert.ToHexStringLower(SHA256.HashData(Encoding.UTF8.GetBytes(account[1]))))
             {
                 DateTime end = DateTime.ParseExact(account[8], "dd.MM.yyyy", CultureInfo.InvariantCulture);
                 reply = new

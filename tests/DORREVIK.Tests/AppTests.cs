@@ -37,15 +37,17 @@ namespace DORREVIK.Tests
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
         }
 
-        [Fact]
-        public async Task Login_shows_the_accounts_page()
+        [Theory]
+        [InlineData("10001", "secret1", "Иванов Иван Иванович", "523.40")]
+        [InlineData("10002", "пароль", "Петрова Анна Сергеевна", "-120.00")]
+        public async Task Login_shows_the_accounts_page(string contract, string password, string name, string balance)
         {
-            await LogIn("10001", "secret1");
+            await LogIn(contract, password);
 
             var about = (AboutPage)((NavigationPage)app.MainPage).CurrentPage;
             var texts = about.Descendants().OfType<Label>().Select(label => label.FormattedText?.ToString()).ToList();
-            Assert.Contains("Иванов Иван Иванович", texts);
-            Assert.Contains("523.40", texts);
+            Assert.Contains(name, texts);
+            Assert.Contains(balance, texts);
         }
 
         [Theory]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using Xunit;
@@ -19,14 +20,15 @@ namespace DORREVIK.Tests
             using (var document = SpreadsheetDocument.Create(book, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
             {
                 WorkbookPart workbook = document.AddWorkbookPart();
-                workbook.Workbook = new Workbook(new Sheets(new Sheet { Id = "rId7", SheetId = 1, Name = "Stock" }));
+                workbook.Workbook = new Workbook(new Sheets(new Sheet { Id = "rId1", SheetId = 1, Name = "Stock" }));
                 // Text cells hold indexes into the shared strings: Name, Code, S, T.
                 workbook.AddNewPart<SharedStringTablePart>().SharedStringTable = new SharedStringTable(
                     new[] { "Name", "Code", "S", "T" }.Select(text => new SharedStringItem(new Text(text))));
-                workbook.AddNewPart<WorksheetPart>("rId7").Worksheet = new Worksheet(new SheetData(
-                    Row("0", "1", "x", "A", "B"),
-                    Row("0", "2", "x", "4", "2"),
-                    Row("0", "3", "x", "4", "2")));
+                workbook.AddNewPart<WorksheetPart>("rId1").Worksheet = new Worksheet(new SheetData(
+                    Row(1, null, "1", "", "A", "B"),
+                    Row(2, "0", "2", null, "4", "2"),
+                    Row(3, "0", "3", "x", "2.5", "1.5"),
+                    Row(4, "0", "3", "x", "4", null)));
             }
 
             string before = Directory.GetCurrentDirectory();
@@ -40,14 +42,21 @@ namespace DORREVIK.Tests
                 Directory.SetCurrentDirectory(before);
             }
 
-            Assert.Equal(new[] { Convert.ToString(0.5), Convert.ToString(4.0 / 6) },
+            Assert.Equal(new[] { Convert.ToString(0.5), Convert.ToString(0.625), Convert.ToString(1.0) },
                 File.ReadAllLines(Path.Combine(folder, @"C:\Stock\Stock.txt")));
         }
 
-        static Row Row(string name, string code, params string[] values)
+        // Cells carry their column as a spreadsheet program writes them; a null value leaves the cell
+        // out of the file, an empty one stores it with formatting only.
+        static Row Row(int number, string name, string code, params string[] values)
         {
-            return new Row(new[] { name, code }.Select(index => new Cell { DataType = CellValues.SharedString, CellValue = new CellValue(index) })
-                .Concat(values.Select(value => new Cell { CellValue = new CellValue(value) })));
+            return new Row(new[] { name, code }.Concat(values).Select((text, column) => text == null ? null : new Cell
+            {
+                CellReference = "ABCDE"[column] + number.ToString(),
+                DataType = column < 2 ? new EnumValue<CellValues>(CellValues.SharedString) : null,
+                CellValue = text == "" ? null : new CellValue(text),
+                StyleIndex = text == "" ? 1U : null
+            }).Where(cell => cell != null));
         }
     }
 }

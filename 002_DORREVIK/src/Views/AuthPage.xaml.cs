@@ -25,7 +25,7 @@ namespace DORREVIK.Views
             String user_req;
             try
             { 
-            user_req = "?UserID=" + Login.Text + "&UserKey=" + sha256(Password.Text) + "&getData=true";
+            user_req = "?UserID=" + Uri.EscapeDataString(Login.Text) + "&UserKey=" + sha256(Password.Text) + "&getData=true";
             }
             catch (Exception)
             { 
@@ -80,7 +80,7 @@ namespace DORREVIK.Views
         {
             var crypt = new System.Security.Cryptography.SHA256Managed();
             string hash = String.Empty;
-            byte[] crypto = crypt.ComputeHash(Encoding.ASCII.GetBytes(randomString));
+            byte[] crypto = crypt.ComputeHash(Encoding.UTF8.GetBytes(randomString));
             foreach (byte theByte in crypto)
             {
                 hash += theByte.ToString("x2");
