@@ -12,11 +12,11 @@ namespace DORREVIK
             try
             {
                 Console.WriteLine("Enter Excel path ");
-                var PATH= Console.ReadLine();
+                var path= Console.ReadLine();
                 Excel excel = new Excel();
                 // Every failure inside the import, including a bad path, is caught below and shown
                 // only as its message.
-                excel.ImportExcel(PATH);
+                excel.ImportExcel(path);
             }
             catch (Exception ex) {
                 msg = ex.Message;

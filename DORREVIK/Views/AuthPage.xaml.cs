@@ -76,11 +76,11 @@ namespace DORREVIK.Views
         /// <summary>
         /// Хэширование пароля
         /// </summary>
-        private static string sha256(string randomString)
+        private static string sha256(string password)
         {
             var crypt = new System.Security.Cryptography.SHA256Managed();
             string hash = String.Empty;
-            byte[] crypto = crypt.ComputeHash(Encoding.UTF8.GetBytes(randomString));
+            byte[] crypto = crypt.ComputeHash(Encoding.UTF8.GetBytes(password));
             foreach (byte theByte in crypto)
             {
                 hash += theByte.ToString("x2");

@@ -40,11 +40,11 @@ namespace DORREVIK.Views
         /// </summary>
         async void paying_Clicked(object sender, EventArgs e)
         {
-            string SuId = "";
+            string query = "";
 
             try
             {
-                SuId = "?mid="
+                query = "?mid="
                       +"YOUR_MERCHANT_ID"
                       +"&aid="
                       +"YOUR_BRANCH_ID"
@@ -60,7 +60,7 @@ namespace DORREVIK.Views
                 
                 // Empty or non-numeric text, or a value int.Parse rejects, lands here and requests
                 // an order for 100 instead.
-                SuId = "?mid="
+                query = "?mid="
                       +"YOUR_MERCHANT_ID"
                       +"&aid="
                       +"YOUR_BRANCH_ID"
@@ -71,7 +71,7 @@ namespace DORREVIK.Views
                       +"&suid="
                       +App.UAccObj.Su_Id;                
             }
-            App.MkbObj =  await GetDataFromAPI(SuId);
+            App.MkbObj =  await GetDataFromAPI(query);
             // Status is "success" only when GetDataFromAPI parsed a reply. Otherwise it holds an
             // exception message.
             if (App.MkbObj.status.Equals("success"))
@@ -109,8 +109,6 @@ namespace DORREVIK.Views
         /// </summary>
         async Task<Models.MKBCL> GetDataFromAPI(string query)
         {
-            
-            var streetsObj = new Models.MKBCL();
             try
             {
 
@@ -125,10 +123,10 @@ namespace DORREVIK.Views
                 response.EnsureSuccessStatusCode();
 
                 string result = await response.Content.ReadAsStringAsync();
-                streetsObj = Newtonsoft.Json.JsonConvert.DeserializeObject<Models.MKBCL>(result);
-                streetsObj.status = "success";
+                var order = Newtonsoft.Json.JsonConvert.DeserializeObject<Models.MKBCL>(result);
+                order.status = "success";
 
-                return streetsObj;
+                return order;
             }
             catch (Exception ex)
             {
