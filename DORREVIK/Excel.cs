@@ -17,7 +17,6 @@ namespace DORREVIK
             //Open spreadsheet with read-only mode as parameter
             using SpreadsheetDocument spreadSheetDocument = SpreadsheetDocument.Open(path, false);
             DataTable dt = new DataTable();
-            WorkbookPart workbookPart = spreadSheetDocument.WorkbookPart;
 
             IEnumerable<Sheet> sheets = spreadSheetDocument.WorkbookPart.Workbook.GetFirstChild<Sheets>().Elements<Sheet>();
 
@@ -131,9 +130,7 @@ namespace DORREVIK
             // @ treats the string as its contents without potential escape sequences.
             FileStream fs = new FileStream(@"C:\Stock\Stock.txt", FileMode.Append, FileAccess.Write, FileShare.Write); // Will Create New file if does not exist.
             StreamWriter sw = new StreamWriter(fs);
-            StringBuilder sbFlub = new StringBuilder();
-            sbFlub.Append(val);
-            sw.WriteLine(sbFlub);
+            sw.WriteLine(val);
             sw.Close();
         }
     }
